@@ -141,7 +141,7 @@ namespace DBS_Model_Interface
             while (serialPort1.IsOpen)
             {
                 // Commands are two bytes: an opcode and one value byte.
-                while (serialPort1.BytesToRead >= 2)
+                while (commandBytesToRead() >= 2)
                 {
                     cmdRcvMutex.WaitOne();
                     if (!serialPort1.IsOpen)
@@ -221,6 +221,16 @@ namespace DBS_Model_Interface
             }
         }
 
+        /// <summary>
+        /// The count is read outside the command mutex, so disconnectPort may close the port
+        /// between the loop's open check and this read, which then throws; a closed port has no
+        /// command to read.
+        /// </summary>
+        private int commandBytesToRead()
+        {
+            try { return serialPort1.BytesToRead; }
+            catch (Exception) { return 0; }
+        }
 
         /// <summary>
         /// Establishes a serial connection to the given port.
