@@ -116,7 +116,7 @@ namespace DBS_Model_Interface
         {
             if (simState != simState_t.STOPPED)
             {
-                rcvSamplesThread.Abort();
+                abortRcvThread();
                 sendStopCmd();
                 simulationProgramProcess.WaitForExit();
             }
@@ -179,6 +179,19 @@ namespace DBS_Model_Interface
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The receive thread fills the buffers only while it holds the output mutex, so aborting it
+        /// under that mutex, and waiting for it to end, never leaves the output mutex or a buffer's
+        /// mutex held by a dead thread.
+        /// </summary>
+        private void abortRcvThread()
+        {
+            sharedSimOutMutex.WaitOne();
+            rcvSamplesThread.Abort();
+            rcvSamplesThread.Join();
+            sharedSimOutMutex.ReleaseMutex();
         }
 
         /// <summary>
@@ -257,7 +270,7 @@ namespace DBS_Model_Interface
         {
             if(simState != simState_t.STOPPED)
             {
-                rcvSamplesThread.Abort();
+                abortRcvThread();
                 sendStopCmd();
                 simulationProgramProcess.WaitForExit();
                 simState = simState_t.STOPPED;
@@ -272,7 +285,7 @@ namespace DBS_Model_Interface
         {
             if(simState == simState_t.RUNNING)
             {
-                rcvSamplesThread.Abort();
+                abortRcvThread();
                 sendPauseCmd();
                 simState = simState_t.PAUSED;
             }

@@ -69,5 +69,29 @@ namespace DBS_Model_Interface.Tests
             modelCtl.setNoiseLevel(0.02);
             Assert.Equal(new ushort[] { 1, 3, 1, 2 }, codes());
         }
+
+        [Fact]
+        public void PausingWhileBatchesFlowLeavesNoBufferMutexAbandoned()
+        {
+            SimulationSide.ClearCommands();
+            SampleBuffers buffers = new SampleBuffers();
+            ModelCtl modelCtl = new ModelCtl(buffers);
+            modelCtl.startSimulationModel();
+            bool writing = true;
+            Thread simulation = new Thread(() => { while (writing) SimulationSide.WriteSamples(new double[1024]); });
+            simulation.Start();
+            for (int i = 0; i < 3; i++)
+            {
+                Thread.Sleep(700);
+                modelCtl.pauseSimulationModel();
+                buffers.getGuiSampleNum();
+                buffers.getSerialSampleNum();
+                buffers.getRecordSampleNum();
+                modelCtl.startSimulationModel();
+            }
+            writing = false;
+            simulation.Join();
+            modelCtl.stopSimulationModel();
+        }
     }
 }
