@@ -77,8 +77,9 @@ namespace Basic_Model_4_Order
         }
 
         /// <summary>
-        /// ModelCtl aborts its receive thread, which may leave a mutex abandoned; the wait still
-        /// hands the mutex over.
+        /// A thread of the interface's that is aborted while it holds a mutex, such as SerialCtl's
+        /// read thread sending a command when SerialCtl is disposed, leaves it abandoned; the wait
+        /// still hands the mutex over.
         /// </summary>
         private static void take(Mutex mutex)
         {
