@@ -7,7 +7,7 @@ dotnet build tests/DBS_Model_Interface.Tests.csproj -nologo -v q || exit 1
 gcc -shared -fPIC -o stubs/serial/pty_uart.so stubs/serial/pty_uart.c -ldl || exit 1
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
 log=$(mktemp)
-LD_PRELOAD="$PWD/stubs/serial/pty_uart.so" timeout 300 mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+LD_PRELOAD="$PWD/stubs/serial/pty_uart.so" timeout 120 mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
     tests/bin/Debug/net48/DBS_Model_Interface.Tests.dll -noappdomain -parallel none 2>&1 | tee "$log"
 runner=$?
 summary=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' "$log" | tail -n 1)
