@@ -78,7 +78,7 @@ namespace DBS_Model_Interface.Tests
             ModelCtl modelCtl = new ModelCtl(buffers);
             modelCtl.startSimulationModel();
             bool writing = true;
-            Thread simulation = new Thread(() => { while (writing) SimulationSide.WriteSamples(new double[1024]); });
+            Thread simulation = new Thread(() => { while (Volatile.Read(ref writing)) SimulationSide.WriteSamples(new double[1024]); });
             simulation.Start();
             for (int i = 0; i < 3; i++)
             {
