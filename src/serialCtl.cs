@@ -265,10 +265,11 @@ namespace DBS_Model_Interface
         /// <returns>Returns true if sucessful.</returns>
         public bool disconnectPort()
         {
-            // Both mutexes are taken in the same order before closing, so neither thread is
-            // mid-write or mid-read when the port closes.
-            sampleSendMutex.WaitOne();
+            // Both mutexes are taken before closing, so neither thread is mid-write or mid-read
+            // when the port closes. The read thread takes the rate mutex under cmdRcvMutex and the
+            // send thread takes sampleSendMutex under the rate mutex, so cmdRcvMutex comes first.
             cmdRcvMutex.WaitOne();
+            sampleSendMutex.WaitOne();
             if (serialPort1.IsOpen)
             {
                 serialPort1.Close();

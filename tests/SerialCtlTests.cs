@@ -44,6 +44,12 @@ namespace DBS_Model_Interface.Tests
             return Enumerable.Range(0, count).Select(i => BitConverter.ToUInt16(bytes, 2 * i)).ToArray();
         }
 
+        /// Takes in whatever the program sends from now on, as a listening EMU does.
+        internal void Drain()
+        {
+            new Thread(() => { try { while (fromProgram.Read(new byte[4096], 0, 4096) > 0) ; } catch (IOException) { } }) { IsBackground = true }.Start();
+        }
+
         internal void Send(byte opcode, byte value)
         {
             toProgram.Write(new byte[] { opcode, value }, 0, 2);
@@ -81,6 +87,32 @@ namespace DBS_Model_Interface.Tests
                     Assert.True(serialCtl.connectPort(line.ProgramEnd));
                     Assert.True(serialCtl.disconnectPort());
                 }
+
+                // Disconnecting while samples flow at the model's 10 kHz and the EMU sends
+                // sample-rate commands.
+                line.Drain();
+                bool flowing = true;
+                Thread model = new Thread(() =>
+                {
+                    while (Volatile.Read(ref flowing))
+                    {
+                        for (int i = 0; i < 10; i++)
+                            buffers.addSerialOutputSample(0);
+                        Thread.Sleep(1);
+                    }
+                });
+                model.Start();
+                for (int i = 0; i < 20; i++)
+                {
+                    Assert.True(serialCtl.connectPort(line.ProgramEnd));
+                    for (int j = 0; j < 20; j++)
+                        line.Send(2, 100);
+                    Thread disconnecting = new Thread(() => serialCtl.disconnectPort());
+                    disconnecting.Start();
+                    Assert.True(disconnecting.Join(5000));
+                }
+                flowing = false;
+                model.Join();
             }
         }
 
