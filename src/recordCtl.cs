@@ -79,8 +79,12 @@ namespace DBS_Model_Interface
             string timeString = time.ToString("dd_MM_yy-HH_mm_ss");
             StreamWriter outputFile = new StreamWriter(Path.Combine(folderName, "cl_dbs_" + timeString + ".txt"));
             outputFile.WriteLine(currentRecordRate.ToString());
+            // The energy file is opened under the mutex, so setReadEnergy sees it only with its
+            // header written.
+            stimParamsMutex.WaitOne();
             energyRecordFile = new StreamWriter(Path.Combine(folderName, "energy_cl_dbs_" + timeString + ".txt"));
             energyRecordFile.WriteLine(currentRecordRate.ToString());
+            stimParamsMutex.ReleaseMutex();
             // Call the record thread as long as the stopping flag isn't set.
             while (startedSaving)
             {
@@ -149,7 +153,10 @@ namespace DBS_Model_Interface
                 // blocks until the file is flushed and closed before the energy file is closed.
                 this.startedSaving = false;
                 while (recordSamplesThread.IsAlive) ;
+                stimParamsMutex.WaitOne();
                 energyRecordFile.Close();
+                energyRecordFile = null;
+                stimParamsMutex.ReleaseMutex();
             }
         }
 
@@ -231,8 +238,8 @@ namespace DBS_Model_Interface
 
         public void setReadEnergy(double readEnergy)
         {
-            // Energy readings are dropped while not recording; the energy file exists only between
-            // start and stop.
+            // Energy readings are dropped while not recording; the energy file exists only from
+            // the record thread's start until stop closes it.
             if (startedSaving)
             {
                 stimParamsMutex.WaitOne();
@@ -240,12 +247,13 @@ namespace DBS_Model_Interface
                                           String.Format(";{0:0.00}", this.stimAmp) +
                                           String.Format(";{0:0.0}", this.sampleRate) +
                                           String.Format(";{0:0.000000}", this.hParam);
-                // The mutex is released before writing, so the file write does not hold up the
-                // record thread or the setters.
+                // The file is written under the mutex, so it cannot be closed meanwhile.
+                if (energyRecordFile != null)
+                {
+                    energyRecordFile.WriteLine(inbetweenStr);
+                    energyRecordFile.Flush();
+                }
                 stimParamsMutex.ReleaseMutex();
-                
-                energyRecordFile.WriteLine(inbetweenStr);
-                energyRecordFile.Flush();
             }
         }
         

@@ -23,11 +23,18 @@ namespace DBS_Model_Interface.Tests
 
             recordCtl.startRecordingData();
             Assert.True(Helpers.WaitUntil(() => buffers.getRecordSampleNum() == 5));
+            recordCtl.setReadEnergy(0.5);
             recordCtl.stopRecordingData();
 
             Assert.Equal(new[] { "1000", "0.010000;2.50;130.0;60.0;500.0;0.100000", "0.020000;2.50;130.0;60.0;500.0;0.100000" },
                          File.ReadAllLines(Directory.GetFiles(folder, "cl_dbs_*.txt")[0]));
-            Assert.Equal(new[] { "1000" }, File.ReadAllLines(Directory.GetFiles(folder, "energy_cl_dbs_*.txt")[0]));
+            Assert.Equal(new[] { "1000", "0.500000;2.50;500.0;0.100000" }, File.ReadAllLines(Directory.GetFiles(folder, "energy_cl_dbs_*.txt")[0]));
+
+            // The next recording's first reading, which may come before its energy file is opened.
+            recordCtl.setRecordFolder(Helpers.NewFolder());
+            recordCtl.startRecordingData();
+            recordCtl.setReadEnergy(0.25);
+            recordCtl.stopRecordingData();
         }
 
         [Fact]
