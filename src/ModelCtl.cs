@@ -174,8 +174,16 @@ namespace DBS_Model_Interface
 
                         sharedSimOutMutex.ReleaseMutex();
                     }
+                    catch (ThreadAbortException)
+                    {
+                    }
                     catch
                     {
+                        // An abort comes only while this thread waits, as abortRcvThread holds the
+                        // output mutex then; any other failure comes with the mutex taken (an
+                        // abandoned one is taken too). A batch that cannot be read is lost, but
+                        // the mutex is released for the next one.
+                        sharedSimOutMutex.ReleaseMutex();
                     }
                 }
             }

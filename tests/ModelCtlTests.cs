@@ -44,6 +44,17 @@ namespace DBS_Model_Interface.Tests
                 Assert.Equal(sample, buffers.getSerialOutputSample());
                 Assert.Equal(sample, buffers.getRecordOutputSample());
             }
+
+            // A count beyond the 1024 samples that the output block holds: that batch is lost, and
+            // the output mutex is free again for the simulation's next batch.
+            SimulationSide.SimOut.Write(0, (ushort)2000);
+            Semaphore.OpenExisting(@"Global\dbsSharedOutSemaphore").Release();
+            Thread.Sleep(500);
+            Mutex outMutex = Mutex.OpenExisting(@"Global\dbsSharedOutMutex");
+            Assert.True(outMutex.WaitOne(5000));
+            outMutex.ReleaseMutex();
+            SimulationSide.WriteSamples(0.5);
+            Assert.True(Helpers.WaitUntil(() => buffers.getGuiSampleNum() == 1));
             modelCtl.stopSimulationModel();
         }
 
