@@ -254,6 +254,10 @@ namespace DBS_Model_Interface
                 }
                 catch
                 {
+                    // A program that was started is ended again, so a retry does not launch a
+                    // second copy beside it.
+                    try { simulationProgramProcess.Kill(); }
+                    catch { }
                     throw;
                 }
             }
