@@ -94,7 +94,7 @@ namespace DBS_Model_Interface
         }
 
         /// <summary>
-        /// The finalizer waits for the process to exit but sends no stop command.
+        /// The finalizer sends a stop command, as Dispose does, and waits for the process to exit.
         /// </summary>
         ~ModelCtl()
         {
@@ -103,6 +103,7 @@ namespace DBS_Model_Interface
                 rcvSamplesThread.Abort();
                 if (simulationProgramProcess != null)
                 {
+                    sendStopCmd();
                     simulationProgramProcess.WaitForExit();
                 }
             }
@@ -120,6 +121,8 @@ namespace DBS_Model_Interface
                 sendStopCmd();
                 simulationProgramProcess.WaitForExit();
             }
+            // The stop is sent, so the finalizer must not send another.
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
