@@ -18,20 +18,19 @@ namespace DBS_Model_Interface
         /// </summary>
         Queue<double> guiSampleBuffer;
         /// <summary>
-        /// The mutexes are static but created per instance, so a second SampleBuffers replaces the
-        /// mutexes used by the first.
+        /// Each SampleBuffers has its own mutexes.
         /// </summary>
-        static Mutex guiSampleBufferMutex;
+        Mutex guiSampleBufferMutex;
         /// <summary>
         /// FIFO queue for storing the model output. For serial output.
         /// </summary>
         Queue<float> serialOutputFloatBuffer;
-        static Mutex serialOutputFloatBufferMutex;
+        Mutex serialOutputFloatBufferMutex;
         /// <summary>
         /// FIFO queue for storing the model output. For recording.
         /// </summary>
         Queue<double> recordOutputDoubleBuffer;
-        static Mutex recordOutputDoubleBufferMutex;
+        Mutex recordOutputDoubleBufferMutex;
         /// Flag showing if overflow has happened.
         bool guiBufferOverflow;
         /// Flag showing if overflow has happened.

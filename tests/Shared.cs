@@ -7,7 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
-// SampleBuffers' mutexes are static, and the named shared objects exist once in the process.
+// The named shared objects exist once in the process.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace DBS_Model_Interface.Tests
