@@ -156,9 +156,11 @@ namespace DBS_Model_Interface
                         {
                             case 2:
                                 // The value byte is in steps of 10 Hz, e.g. 50 gives 500; it
-                                // updates sender, display and record header together.
+                                // updates sender, display and record header together, with the
+                                // rate as the sender clamps it.
                                 int tempSampFreq = receivedValue[1]*10;
                                 setSampleRate(tempSampFreq);
+                                tempSampFreq = currentSampleRate;
                                 dbsInterface.setSampleRateBox(""+tempSampFreq);
                                 recordCtl.setSampleRate(tempSampFreq);
                                 break;
