@@ -183,9 +183,9 @@ namespace DBS_Model_Interface
                                     // A value byte of 0 gives infinity here. The result is the
                                     // value's reciprocal in units of 2e-5 steps, e.g. 100 gives
                                     // 500.
-                                    double frequency = 1.0 / receivedValue[1];
-                                    frequency /= 2e-5;
-                                    modelCtl.setStimPeriod(frequency);
+                                    double period = 1.0 / receivedValue[1];
+                                    period /= 2e-5;
+                                    modelCtl.setStimPeriod(period);
                                     recordCtl.setStimFrequency(receivedValue[1]);
                                     dbsInterface.setFrequencyBox("" + receivedValue[1]);
                                 }
