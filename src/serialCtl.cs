@@ -193,7 +193,7 @@ namespace DBS_Model_Interface
                             case 5:
                                 if (this.autoStimulation)
                                 {
-                                    double rel_pulse_width = receivedValue[1] / 1e6; ;
+                                    double rel_pulse_width = receivedValue[1] / 1e6;
                                     // The pulse width is floored at 20e-6, so 0..19 all record as
                                     // 20; it is then expressed in 2e-5 units, e.g. 40 becomes 2.
                                     if (rel_pulse_width < 20e-6)
