@@ -217,7 +217,6 @@ namespace DBS_Model_Interface
                 try
                 {
                     String sampleCtlProgramPath = Directory.GetCurrentDirectory();
-                    String[] dirPath = sampleCtlProgramPath.Split(new string[] { @"\DBS_Model_Interface\bin\Debug" }, StringSplitOptions.None);
                     sampleCtlProgramPath = sampleCtlProgramPath + @"\Basic_Model_4_Order.exe";
 
                     // Start simulation program
