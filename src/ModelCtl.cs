@@ -216,12 +216,12 @@ namespace DBS_Model_Interface
             {
                 try
                 {
-                    String sampleCtlProgramPath = Directory.GetCurrentDirectory();
-                    sampleCtlProgramPath = sampleCtlProgramPath + @"\Basic_Model_4_Order.exe";
+                    String simulationProgramPath = Directory.GetCurrentDirectory();
+                    simulationProgramPath = simulationProgramPath + @"\Basic_Model_4_Order.exe";
 
                     // Start simulation program
                     simulationProgramProcess = new Process();
-                    simulationProgramProcess.StartInfo.FileName = sampleCtlProgramPath;
+                    simulationProgramProcess.StartInfo.FileName = simulationProgramPath;
                     simulationProgramProcess.StartInfo.UseShellExecute = false;
                     simulationProgramProcess.StartInfo.RedirectStandardOutput = false;
                     simulationProgramProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
